@@ -73,6 +73,7 @@ public class EnemyCarHealth : MonoBehaviour
 				// This replaces the line above, so only Z position ends up frozen.
 				rb.constraints = RigidbodyConstraints.FreezePositionZ;
 				isDestroyed = true;
+				SetAllForLevels.enemydown++;
 				rb.AddRelativeForce (Vector3.forward * 40000f);
 			StartCoroutine(WWait());
 			} 
