@@ -180,7 +180,7 @@ public class AnimSceneController : MonoBehaviour {
 		if (isFade) {
 			// Frame-based steps: alpha rises by 0.075 per frame while fading in and falls by 0.05
 			// per frame otherwise, so speed depends on frame rate.
-			if(fadePanel.transform.GetComponent<Image>().color.a < 255){
+			if(fadePanel.transform.GetComponent<Image>().color.a < 1){
 				fadePanel.transform.GetComponent<Image>().color += new Color (0, 0, 0, 0.075f);
 			}
 		} else {

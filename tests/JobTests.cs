@@ -89,6 +89,7 @@ public class JobTests {
 		c.OnFade ();
 		Host.Run (0.5f);
 		Assert.True (c.isFade);
+		Assert.InRange (c.fadePanel.GetComponent<UnityEngine.UI.Image> ().color.a, 1f, 1.1f);
 		Host.Run (0.9f);
 		Assert.False (c.isFade);
 		Assert.True (c.fadePanel.activeSelf);
