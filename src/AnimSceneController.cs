@@ -45,7 +45,7 @@ public class AnimSceneController : MonoBehaviour {
 	private int lvlNo;
 
 	public bool isFade = false;
-	private int l=0;
+	private int charIndex=0;
 	void Awake() {
 		// Mode 1 is night and Mode 0 is day. Any other value leaves the scene's lighting
 		// unchanged.
@@ -131,7 +131,7 @@ public class AnimSceneController : MonoBehaviour {
 		// Cancels any briefing already typing, so two typers never append to the same text.
 		StopAllCoroutines ();
 		isMissionTyping = false;
-		StartCoroutine(MissionCorutine(showtime,str));
+		StartCoroutine(MissionCoroutine(showtime,str));
 
 	}	
 
@@ -139,23 +139,23 @@ public class AnimSceneController : MonoBehaviour {
 	/// Types one character every t seconds by restarting itself, e.g. 0.1 s for a 90-character
 	/// briefing takes about 9 s. It stops once missionOne sets isMissionTyping.
 	/// </summary>
-	IEnumerator MissionCorutine(float t,string str)
+	IEnumerator MissionCoroutine(float t,string str)
 	{
 		if (isMissionTyping != true) {
 			yield return new WaitForSeconds (t);
 			GetComponent<AudioSource> ().PlayOneShot (clip);
 			missionOne (str);
 
-			StartCoroutine (MissionCorutine (t, str));
+			StartCoroutine (MissionCoroutine (t, str));
 		}
 	}
 		public void missionOne(string st)
 		{
 			
-			if(l < st.Length)
+			if(charIndex < st.Length)
 			{
-			missionText.text = missionText.text + mission1[l];
-			l++;
+			missionText.text = missionText.text + mission1[charIndex];
+			charIndex++;
 			
 			}
 		else{
