@@ -23,7 +23,7 @@ public class EnemyCarHealth : MonoBehaviour
 
 	public bool isDestroyed;
 	private Transform mainCamera;
-	private Transform GPUIC;
+	private Transform gameController;
 
 	private int lvlNo;
 
@@ -34,7 +34,7 @@ public class EnemyCarHealth : MonoBehaviour
 		isDestroyed = false;
 		rb = GetComponent<Rigidbody>();
 		mainCamera = GameObject.FindWithTag ("MainCamera").transform;
-		GPUIC = GameObject.FindWithTag ("GameController").transform;
+		gameController = GameObject.FindWithTag ("GameController").transform;
 	}
 
 
@@ -55,10 +55,10 @@ public class EnemyCarHealth : MonoBehaviour
 	}
 
 	public void Hit(int damage){
-		Debug.Log (transform.name.ToString () + " tE" + SetAllForLevels.totalEnemy.ToString() + " H" + health.ToString());
+		Debug.Log (transform.name + " tE" + SetAllForLevels.totalEnemy + " H" + health);
 			health = health - damage;
 			// Bar shows the remaining fraction, e.g. 66 / 100 = 0.66.
-			healthBar.fillAmount = (float)health / (float)maxHealth;
+			healthBar.fillAmount = (float)health / maxHealth;
 
 			// isDestroyed makes the fire, launch force and cash reward happen only once, even when
 			// later rams push health further below zero.
@@ -75,7 +75,7 @@ public class EnemyCarHealth : MonoBehaviour
 				isDestroyed = true;
 				SetAllForLevels.enemydown++;
 				rb.AddRelativeForce (Vector3.forward * 40000f);
-			StartCoroutine(WWait());
+			StartCoroutine(AfterDestroyed());
 			} 
 		// Checked after the destroy block, so a destroyed car also keeps smoking.
 		if (health <= 34) {
@@ -88,7 +88,7 @@ public class EnemyCarHealth : MonoBehaviour
 	/// listed level and enemydown pairs show the humanoid; every other case shows the chase-on
 	/// hint.
 	/// </summary>
-	IEnumerator WWait() {
+	IEnumerator AfterDestroyed() {
 		yield return new WaitForSeconds (2.5f);
 		rb.isKinematic = true;
 		PlayerPrefs.SetInt ("TotalCash", PlayerPrefs.GetInt ("TotalCash") + 100);
