@@ -34,7 +34,7 @@ public class TurnOnLevelsObjs : MonoBehaviour {
 	/// <summary>
 	/// Staggered switch-on at 4, 10, 16 and 22 s. Needs at least four entries.
 	/// </summary>
-	IEnumerator WWait() {
+	IEnumerator SwitchOnFourInTurn() {
 		yield return new WaitForSeconds (4f);
 		lvlObjs [0].gameObject.SetActive (true);
 		yield return new WaitForSeconds (6f);
@@ -49,7 +49,7 @@ public class TurnOnLevelsObjs : MonoBehaviour {
 	/// <summary>
 	/// Same stagger for three entries, at 4, 10 and 16 s.
 	/// </summary>
-	IEnumerator WWWait() {
+	IEnumerator SwitchOnThreeInTurn() {
 		yield return new WaitForSeconds (4f);
 		lvlObjs [0].gameObject.SetActive (true);
 		yield return new WaitForSeconds (6f);
