@@ -29,7 +29,7 @@ public class EnemyCarHealth : MonoBehaviour
 
 	void Start ()
 	{
-		health = 100;
+		health = maxHealth;
 		lvlNo = PlayerPrefs.GetInt ("LevelNo");
 		isDestroyed = false;
 		rb = GetComponent<Rigidbody>();
